@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class MonsterManager : MonoBehaviour
+{
+	public void startMonsterGen()
+	{
+	}
+
+	public void DestroyAllEnemies()
+	{
+	}
+}
