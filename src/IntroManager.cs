@@ -42,7 +42,7 @@ public class IntroManager : MonoBehaviour
 		{
 			// On Android the lobby is not loaded from here. Only other platforms call
 			// LoadNextLevel.
-			yield return StartCoroutine( InitStore() );
+			yield return StartCoroutine( StartIntro() );
 		}
 		else
 		{
