@@ -5,7 +5,7 @@
 //   send NAME METHOD [ARG]  what a button or a native plug-in does: SendMessage to the object NAME
 //   key escape          the back key is released this frame
 //   pause | resume      the app goes to the background or comes back
-//   screen              the scene's name, then each active label and sprite
+//   screen              the scene's name, then each active label, sprite and light
 using System;
 using System.Globalization;
 using System.Linq;
@@ -62,6 +62,7 @@ public static class Program
                 {
                     if (c is UILabel label) Console.WriteLine("  " + c.name + ": " + label.text);
                     else if (c is UISprite sprite) Console.WriteLine("  " + c.name + ": " + sprite.spriteName + " " + sprite.fillAmount.ToString("0.##", CultureInfo.InvariantCulture));
+                    else if (c is Light light) Console.WriteLine("  " + c.name + ": intensity " + light.intensity.ToString("0.##", CultureInfo.InvariantCulture));
                 }
                 break;
             default:

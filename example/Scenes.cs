@@ -201,6 +201,8 @@ public static class Scenes
 
         MonsterManager monsters = Add<MonsterManager>("MonsterManager");
         musa.MonsterManager_ = monsters;
+        monsters.Musa_ = musa;
+        monsters.UIMgr_ = ui;
         GameObject monster = Engine.Prefab(new GameObject("Monster"));
         monster.tag = "Monster";
         monster.layer = 9;
@@ -208,6 +210,7 @@ public static class Scenes
         monsterBody.center = new Vector3(0f, 1f, 0f);
         monsterBody.size = new Vector3(1f, 2f, 1f);
         monster.AddComponent<Monster>();
+        monsters.Prefab_Monster_ = monster;
 
         InGame_SoundManager sound = Add<InGame_SoundManager>("InGame_SoundManager");
         sound.AudioSource_OneTime_ = sound.gameObject.AddComponent<AudioSource>();

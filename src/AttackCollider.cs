@@ -38,6 +38,7 @@ public class AttackCollider : MonoBehaviour {
             // hit's total.
             _player.CurrentPower_ = power + criPower;
             Show_Damage_Effet(point, _player.CurrentPower_, criPower);
+            collision.gameObject.GetComponent<Monster>().OnAttacked(_player.CurrentPower_);
         }
     }
     

@@ -129,11 +129,9 @@ public class Musa : MonoBehaviour {
 		invincibleTexture = Resources.Load ("Skull_Hit") as Texture;
 
 		_DieAnimationTimer = 3.0f;
+		EasyTouch.On_TouchStart += OnTouch;
 
 		//初期ダイアログ表示の確認
-		PlayerPrefs.SetInt(ConstValues.TUTORIAL_SHOW_, ConstValues.FALSE);
-		// The flag was set to FALSE on the line above, so this check never passes and the tutorial
-		// branch always runs.
 		if(PlayerPrefs.GetInt(ConstValues.TUTORIAL_SHOW_) == ConstValues.TRUE)
 		{
 			uimgr.PlayGame();
@@ -144,6 +142,18 @@ public class Musa : MonoBehaviour {
 			uimgr.ShowTutorial();
 			PlayerPrefs.SetInt(ConstValues.TUTORIAL_SHOW_, ConstValues.TRUE);
 		}
+	}
+
+	void OnDestroy()
+	{
+		EasyTouch.On_TouchStart -= OnTouch;
+	}
+
+	// 필드 터치 (집은 오브젝트가 없을 때)는 그 위치로 공격. 스킬 버튼은 Skill_Touch가 받음
+	void OnTouch(Gesture gesture)
+	{
+		if(gesture.pickObject == null)
+			AttackByTouch(gesture.position);
 	}
 	
 	void Update () {
@@ -206,6 +216,9 @@ public class Musa : MonoBehaviour {
 		_animator.SetBool("dieChk", _isDie);
         _isLive = false;
         _defaultCollider.SetActive(false);
+        // 최고 점수를 넘었으면 저장
+        if (BaseSingleton<PlayerManager>.Instance.GetScore() > BaseSingleton<PlayerManager>.Instance.HighScore_)
+            BaseSingleton<PlayerManager>.Instance.SaveHighScore(BaseSingleton<PlayerManager>.Instance.GetScore());
 	}
 	
 	public void OnHit()
