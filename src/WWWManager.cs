@@ -6,6 +6,8 @@ public class WWWManager : BaseSingleton<WWWManager>
 {
     public bool bLoad_ = false;
     public int OnOffLink_ = 0;
+    // 다른 게임 링크를 켤지 묻는 서버 주소 (설정)
+    public string OnOffURL_ = "http://203.0.113.10:20180/ShadowHunter/ShowOnOff/ShowOnOff.php";
 
     public IEnumerator SelectLinkOtherGame(Action callback)
     {
@@ -18,7 +20,7 @@ public class WWWManager : BaseSingleton<WWWManager>
         // 파싱 할 정보를 정의 합니다.
         form.AddField("checkonoff", "on");
         // 아래 URL 페이지(PHP)로 정보를 요청합니다.
-        string CallURL = string.Format("{0}", "http://203.0.113.10:20180/ShadowHunter/ShowOnOff/ShowOnOff.php");
+        string CallURL = string.Format("{0}", OnOffURL_);
 
         WWW www = new WWW(CallURL, form);
 
