@@ -86,8 +86,6 @@ namespace UnityEngine
         /// <summary>For the controller's rule: whether the trigger was set, clearing it.</summary>
         public bool ConsumeTrigger(string name) => GetBool(name) & parameters.Remove(name);
 
-        public string stateName => current?.name;
-
         public void Play(string stateName, int layer = -1)
         {
             current = states[stateName];
