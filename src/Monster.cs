@@ -5,7 +5,7 @@ using UnityEngine;
 public class Monster : MonoBehaviour
 {
 	public int Power = 30;	// 주인공에게 주는 데미지 (DefaultCollider에서 읽음)
-	public int HP = 200;
+	public int HP = 150;
 	public float Speed_ = 2.0f;
 	public float StopDist_ = 0.8f;	// 주인공 몸에 닿아 있는 거리에서 멈춤
 	public int SkillPoint_ = 10;
