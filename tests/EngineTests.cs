@@ -72,11 +72,8 @@ public class EngineTests
     {
         UIMgrInGame ui = GameScene();
         Musa musa = ui.Musa_;
-        Monster monster = ((GameObject)Object.Instantiate(Engine.Prefab(new GameObject("Probe")))).AddComponent<Monster>();
-        monster.gameObject.tag = "Monster";
-        monster.gameObject.layer = 9;
-        monster.gameObject.AddComponent<BoxCollider>().center = new Vector3(0f, 1f, 0f);
-        monster.Power = 40;
+        GameObject prefab = Fresh.Find<MonsterManager>("MonsterManager").Prefab_Monster_;
+        ((GameObject)Object.Instantiate(prefab, new Vector3(0.8f, 0f, 0f), Quaternion.identity)).GetComponent<Monster>().Power = 40;
         Fresh.Player.StatValue_[(int)StatIndex.Defense] = 2500; // 25 %: 40 - 10
         Fresh.Wait(0.1f);
         Assert.Equal(70, musa.HP_);

@@ -68,7 +68,7 @@ namespace UnityEngine
 
         public static void Pause(bool paused)
         {
-            foreach (Component c in Components()) Call(c, "OnApplicationPause", paused);
+            foreach (Component c in Components().Where(c => c.gameObject.activeInHierarchy)) Call(c, "OnApplicationPause", paused);
         }
 
         public static IEnumerable<Component> Components() => objects.Where(g => g.inScene).SelectMany(g => g.components).ToArray();
