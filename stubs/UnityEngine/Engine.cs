@@ -216,15 +216,10 @@ namespace UnityEngine
             go.SetActive(src.activeSelf);
             map[src] = go;
             map[src.transform] = go.transform;
+            if (parent != null) go.transform.parent = parent;
             go.transform.localPosition = src.transform.localPosition;
             go.transform.localRotation = src.transform.localRotation;
             go.transform.localScale = src.transform.localScale;
-            if (parent != null)
-            {
-                go.transform.parent = parent;
-                go.transform.localPosition = src.transform.localPosition;
-                go.transform.localRotation = src.transform.localRotation;
-            }
             foreach (Component c in src.components.Where(c => !(c is Transform)))
             {
                 Component n = (Component)Activator.CreateInstance(c.GetType());
