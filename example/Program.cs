@@ -5,7 +5,8 @@
 //   send NAME METHOD [ARG]  what a button or a native plug-in does: SendMessage to the object NAME
 //   key escape          the back key is released this frame
 //   pause | resume      the app goes to the background or comes back
-//   screen              the scene's name, then each active label, sprite and light
+//   screen              the scene's name, each active label, sprite and light, then each live monster's
+//                       x from the hero, left to right
 using System;
 using System.Globalization;
 using System.Linq;
@@ -64,6 +65,9 @@ public static class Program
                     else if (c is UISprite sprite) Console.WriteLine("  " + c.name + ": " + sprite.spriteName + " " + sprite.fillAmount.ToString("0.##", CultureInfo.InvariantCulture));
                     else if (c is Light light) Console.WriteLine("  " + c.name + ": intensity " + light.intensity.ToString("0.##", CultureInfo.InvariantCulture));
                 }
+                Musa hero = Engine.Components().OfType<Musa>().FirstOrDefault();
+                foreach (Monster m in Engine.Components().OfType<Monster>().OrderBy(m => m.transform.position.x))
+                    Console.WriteLine("  Monster: x " + (m.transform.position.x - hero.transform.position.x).ToString("0.00", CultureInfo.InvariantCulture));
                 break;
             default:
                 Console.WriteLine("unknown command " + w[0]);

@@ -46,6 +46,14 @@ public static class Scenes
         return label;
     }
 
+    // an NGUI button: its background sprite on the button's own object
+    static GameObject Sprite(string name, GameObject parent, string spriteName, bool active = true)
+    {
+        UISprite sprite = Add<UISprite>(name, parent, active);
+        sprite.spriteName = spriteName;
+        return sprite.gameObject;
+    }
+
     static AudioClip Clip(string name) => new AudioClip { name = name };
 
     static void Intro()
@@ -59,12 +67,12 @@ public static class Scenes
         GameObject root = Node("UIMgr");
         UiMgr ui = root.AddComponent<UiMgr>();
         ui.lbHighScore = Label("HighScore", root);
-        ui.Button_RemoveAd_ = Node("RemoveAdButton", root);
-        ui.Button_RestoreItem_ = Node("RestoreItemButton", root);
-        ui.ReviewButton_ = Node("ReviewButton", root);
+        ui.Button_RemoveAd_ = Sprite("RemoveAdButton", root, "btn_removead");
+        ui.Button_RestoreItem_ = Sprite("RestoreItemButton", root, "btn_restore");
+        ui.ReviewButton_ = Sprite("ReviewButton", root, "btn_review");
         Label("ReviewLabel", ui.ReviewButton_, "Write a Review. You Will Get [FFBB00]2,000 [ffffff]Coin!!!!");
-        ui.Button_DirectVideo_ = Node("DirectVideoButton", root, false);
-        ui.Particle_DirectVideo_ = Node("DirectVideoParticle", root, false);
+        ui.Button_DirectVideo_ = Sprite("DirectVideoButton", root, "btn_directvideo", false);
+        ui.Particle_DirectVideo_ = Sprite("DirectVideoParticle", root, "particle", false);
         ui.Particle_DirectVideo_.AddComponent<ParticleSystem>();
         ui.EffectRoot_ = Node("EffectRoot", root);
 
