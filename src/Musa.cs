@@ -267,13 +267,14 @@ public class Musa : MonoBehaviour {
         fsHpBar.fillAmount = ((float)HP_ / (float)InitHP_);
 		InvincibleEffect();
 
-		// Below 20% remaining HP the heartbeat and red overlay start; each further hit starts
-		// another overlay coroutine.
+		// Below 20% remaining HP the heartbeat and red overlay start; the overlay's pulse starts
+		// once, so further hits do not stack another.
 		if(fsHpBar.fillAmount < 0.2)
         {
             InGame_SoundManager.GetInst.OnOffHeartBeat(true);
+			if(textureDamaged.enabled == false)
+				StartCoroutine(damageTextureAlpha(3.0f));
 			textureDamaged.enabled = true;
-			StartCoroutine(damageTextureAlpha(3.0f));
 		}
     }
 	IEnumerator damageTextureAlpha(float _timer)

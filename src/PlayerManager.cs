@@ -119,7 +119,10 @@ public class PlayerManager : BaseSingleton<PlayerManager> {
 
     public int AddCurGold(int addGold)
     {
-        // No check stops the total going negative; the new gold amount is persisted immediately.
+        // No check stops the total going negative; the new gold amount is persisted immediately,
+        // after the stored gold is loaded so that a later Load does not undo the gain.
+        if (false == LoadFinish_)
+            Load();
         CurGold_ += addGold;
         SaveCurGold();
         return CurGold_;

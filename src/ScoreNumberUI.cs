@@ -32,9 +32,9 @@ public class ScoreNumberUI : MonoBehaviour
 	{
 		_label.text = value;
 		RunScore = func;
-		// Set reports the value and destroys the object at once, so any positions added later are
-		// never used.
-		OnDoneEffect();
+		// After a second the number moves along the added positions, then reports the value and
+		// destroys itself.
+		StartCoroutine(StartEffect());
 	}
 	
 	IEnumerator StartEffect()

@@ -36,6 +36,7 @@ public class WWWManager : BaseSingleton<WWWManager>
             Debug.Log(e.Message);
             OnOffLink_ = 0;
         }
+        www.Dispose();
 
         if (callback != null)
             callback();

@@ -165,6 +165,7 @@ public class GameTests
     public void ScoreNumberMovesAlongItsPathThenReportsToThePanel()
     {
         ScoreEffectManager.instance.Add(Vector3.zero);
+        Fresh.Wait(1.6f);
         Assert.Equal(100, Fresh.Find<ScorePanelUI>("ScorePanel").getScore());
 
         GameObject go = (GameObject)Object.Instantiate(Resources.Load("Effect_UI/02_ScoreNumber"));

@@ -106,22 +106,26 @@ namespace UnityEngine
     }
 
     /// <summary>A real HTTP POST; a coroutine that yields it waits until it is done.</summary>
-    public sealed class WWW
+    public sealed class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly Task<string> request;
+        HttpResponseMessage response;
 
         public WWW(string url, WWWForm form)
         {
             request = Task.Run(async () =>
             {
-                HttpResponseMessage r = await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
-                return await r.Content.ReadAsStringAsync();
+                response = await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
+                return await response.Content.ReadAsStringAsync();
             });
         }
 
         public bool isDone => request.IsCompleted;
         public string text => request.IsCompletedSuccessfully ? request.Result : string.Empty;
+
+        /// <summary>Releases the answer; text is not to be read after it.</summary>
+        public void Dispose() => response?.Dispose();
     }
 
     public sealed class LocalUser
