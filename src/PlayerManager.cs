@@ -120,9 +120,8 @@ public class PlayerManager : BaseSingleton<PlayerManager> {
     public int AddCurGold(int addGold)
     {
         // No check stops the total going negative; the new gold amount is persisted immediately,
-        // after the stored gold is loaded so that a later Load does not undo the gain.
-        if (false == LoadFinish_)
-            Load();
+        // after the stored gold is loaded (Load runs once) so that a later Load does not undo the gain.
+        Load();
         CurGold_ += addGold;
         SaveCurGold();
         return CurGold_;
