@@ -8,7 +8,7 @@ public class LevelData
 	/// </summary>
 	public int[] LevelStat_ = new int[(int)LEVEL_STAT_INDEX.COUNT];
 
-	public void Int()
+	public void Init()
 	{
 		for(int i = 0; i < (int)LEVEL_STAT_INDEX.COUNT; i++)
 		{

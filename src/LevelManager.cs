@@ -13,9 +13,9 @@ public class LevelManager:BaseSingleton<LevelManager>
 		if(bLoaded_)
 			return;
 		
-		TextAsset berhTextAsset = Resources.Load("TextData/ac_levels") as TextAsset;
+		TextAsset levelTextAsset = Resources.Load("TextData/ac_levels") as TextAsset;
 		
-		JSONNode js = JSONNode.Parse(berhTextAsset.text);
+		JSONNode js = JSONNode.Parse(levelTextAsset.text);
 		
 		for(int i = 0; i < js.Count; ++i)
 		{
