@@ -81,9 +81,8 @@ public class Musa : MonoBehaviour {
 
     private void MakeCombo()
     {
-        // The combo popup only appears from the tenth consecutive hit onward, matching
-        // ConstValues.ComboStartCount_.
-        if (Combo_ >= 10)
+        // The combo popup only appears from the tenth consecutive hit onward.
+        if (Combo_ >= ConstValues.ComboStartCount_)
         {
             GameObject go = NGUITools.AddChild(this.NGUIEffectRoot_, Prefab_EffectCombo_);
             Effect_Combo EC = go.GetComponent<Effect_Combo>();

@@ -88,8 +88,8 @@ public class MusaAnimationChk : MonoBehaviour {
 
         if (id > 0)
         {
-            // Plays one of sound indices 6, 7 or 8; the upper bound 9 is excluded.
-            int soundID = Random.Range(6, 9);
+            // Plays one of the three swing sounds; the int overload excludes the upper bound.
+            int soundID = Random.Range((int)SOUND_INDEX.SWING_1, (int)SOUND_INDEX.SWING_3 + 1);
             InGame_SoundManager.GetInst.PlaySound((SOUND_INDEX)soundID);
         }
         

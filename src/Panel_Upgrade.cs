@@ -23,7 +23,7 @@ public class Panel_Upgrade : MonoBehaviour
 	public UILabel Label_LeftGold_;
 	private int LeftGold_;
 
-	private int[] AddStat_ = new int[6];
+	private int[] AddStat_ = new int[(int)StatIndex.MAX];
 
 	// Use this for initialization
 	void Start ()
@@ -101,7 +101,7 @@ public class Panel_Upgrade : MonoBehaviour
 	{
 		LeftGold_ = BaseSingleton<PlayerManager>.Instance.CurGold_;
 
-		for(int i = 0; i < 6; i++)
+		for(int i = 0; i < (int)StatIndex.MAX; i++)
 		{
 			AddStat_[i] = 0;
 			Refresh_Stat(i);
@@ -320,7 +320,7 @@ public class Panel_Upgrade : MonoBehaviour
 		int useterm = 0;
 
 		// 모든 스탯에 대해서, 필요 골드 처리 조종
-		for(int i = 0; i < 6; i++)
+		for(int i = 0; i < (int)StatIndex.MAX; i++)
 		{
 			if(AddStat_[i] == 0)
 				continue;
@@ -353,7 +353,7 @@ public class Panel_Upgrade : MonoBehaviour
 		{
 			Lobby_SoundManager.GetInst.PlaySound(SOUND_INDEX_LOBBY.CLICK_NORMAL_BUTTON);
 
-			for(int i = 0; i < 6; i++)
+			for(int i = 0; i < (int)StatIndex.MAX; i++)
 			{
 				if(AddStat_[i] == 0)
 					continue;

@@ -52,7 +52,7 @@ public class ScoreEffectManager : MonoBehaviour {
 			// itself.
 			ui.AddTransPosition( pos1 );
 			ui.AddTransPosition( _panel.transform.localPosition );
-			ui.Set( 100, new CallbackRunScore( ScorePanelAddNumer ) );
+			ui.Set( ConstValues.KillScore_, new CallbackRunScore( ScorePanelAddNumer ) );
 		}
 	}
 

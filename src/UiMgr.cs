@@ -293,7 +293,7 @@ public class UiMgr : MonoBehaviour {
 		if(PlayerPrefs.GetInt(ConstValues.REVIEW_COMPLETE_) == 0)
 		{
 			bClickReview_ = true;
-			Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.shadowhunter2&reviewId=0");
+			Application.OpenURL(ConstValues.Review_URL_);
 		}
 		else
 		if(PlayerPrefs.GetInt(ConstValues.REVIEW_COMPLETE_OTHER_) == 0)
