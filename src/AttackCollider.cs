@@ -21,7 +21,7 @@ public class AttackCollider : MonoBehaviour {
             Show_Hit_Effect(point);
             // Damage is 80% to 100% of PW_ inclusive, for example PW_ 100 gives 80 to 100; the +1
             // is needed because the int overload excludes the maximum.
-            int power = Random.Range((int)((double)_player.PW_ * 0.8), _player.PW_ + 1);
+            int power = Random.Range((int)(_player.PW_ * 0.8), _player.PW_ + 1);
             double critialRate = Random.Range(0.0f, 100.0f);
             // The stored critical stat is divided by 100 before comparing against a roll of 0 to
             // 100, so a stat of 500 means a 5% chance.
@@ -73,7 +73,7 @@ public class AttackCollider : MonoBehaviour {
         pEffectObj.transform.parent = NGUIGameRoot_.transform;
         // Converts the world hit point to viewport space, then into the NGUI camera's world space,
         // so the label appears over the hit on the UI layer.
-        Vector3 pos = (MainCamera_.WorldToViewportPoint(point));
+        Vector3 pos = MainCamera_.WorldToViewportPoint(point);
         Vector3 pos2 = NGUICamera_.ViewportToWorldPoint(pos);
         // The height is fixed regardless of where the hit landed, so every label sits on the same
         // line.

@@ -487,7 +487,7 @@ public class Musa : MonoBehaviour {
         Combo_ = 0;
         GameObject go = Instantiate(Prefab_EffectCombo_, this.transform.position, Quaternion.Euler(0f, 0f, 0f)) as GameObject;
         Effect_Combo EC = go.GetComponent<Effect_Combo>();
-        EC.SetInit(string.Format("[ff0000]MISS"));
+        EC.SetInit("[ff0000]MISS");
     }
 
     public void SetCameraShake(float famount)

@@ -371,7 +371,7 @@ public class Panel_Upgrade : MonoBehaviour
 
 			// Gold and levels are both changed before one save, so the saved state holds them
 			// together.
-			BaseSingleton<PlayerManager>.Instance.AddCurGold(-(UseGold));
+			BaseSingleton<PlayerManager>.Instance.AddCurGold(-UseGold);
 			BaseSingleton<PlayerManager>.Instance.SaveCurStat();
 			Init();
 			Debug.Log("Finish Upgrade");
@@ -399,7 +399,7 @@ public class Panel_Upgrade : MonoBehaviour
 
 		// % 붙히기 0813
 		if(statindex == (int)STAT_INDEX.CRI_RATE || statindex == (int)STAT_INDEX.DEFENSE)
-			Label_CurValue_[statindex].text = string.Format("{0}", ConstFunctions.GetString_UnderZeroRate(BaseSingleton<PlayerManager>.Instance.StatValue_[statindex] / 100.0));
+			Label_CurValue_[statindex].text = ConstFunctions.GetString_UnderZeroRate(BaseSingleton<PlayerManager>.Instance.StatValue_[statindex] / 100.0);
 		else
 			Label_CurValue_[statindex].text = ConstFunctions.GetStringWith3Dot(BaseSingleton<PlayerManager>.Instance.StatValue_[statindex]);
 

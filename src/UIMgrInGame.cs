@@ -96,8 +96,8 @@ public class UIMgrInGame : MonoBehaviour
 		Label_Health_.text = ConstFunctions.GetStringWith3Dot( BaseSingleton<PlayerManager>.Instance.GetCurStat( STAT_INDEX.HP ) );
 		Label_Attack_.text = ConstFunctions.GetStringWith3Dot( BaseSingleton<PlayerManager>.Instance.GetCurStat( STAT_INDEX.ATTACK ) );
 		// Stats are divided by 100 before formatting, so a stat of 1250 becomes 12.5.
-		Label_Critical_.text = string.Format( "{0}", ConstFunctions.GetString_UnderZeroRate( BaseSingleton<PlayerManager>.Instance.GetCurStat( STAT_INDEX.CRITICAL ) / 100.0 ) );
-		Label_Defence_.text = string.Format( "{0}", ConstFunctions.GetString_UnderZeroRate( BaseSingleton<PlayerManager>.Instance.GetCurStat( STAT_INDEX.DEFENCE ) / 100.0 ) );
+		Label_Critical_.text = ConstFunctions.GetString_UnderZeroRate( BaseSingleton<PlayerManager>.Instance.GetCurStat( STAT_INDEX.CRITICAL ) / 100.0 );
+		Label_Defence_.text = ConstFunctions.GetString_UnderZeroRate( BaseSingleton<PlayerManager>.Instance.GetCurStat( STAT_INDEX.DEFENCE ) / 100.0 );
 	}
 
 	void Update () 

@@ -20,9 +20,7 @@ public class WWWManager : BaseSingleton<WWWManager>
         // 파싱 할 정보를 정의 합니다.
         form.AddField("checkonoff", "on");
         // 아래 URL 페이지(PHP)로 정보를 요청합니다.
-        string CallURL = string.Format("{0}", OnOffURL_);
-
-        WWW www = new WWW(CallURL, form);
+        WWW www = new WWW(OnOffURL_, form);
 
         yield return www;	// 데이터를 받을 때까지 잠깐 여기서 멈춰있습니다.
 
