@@ -18,12 +18,9 @@ public enum StatIndex
 public static class STAT_INDEX
 {
 	public const int POWER = (int)StatIndex.Power;
-	public const int ATTACK = POWER;
 	public const int HP = (int)StatIndex.Health;
 	public const int DEFENSE = (int)StatIndex.Defense;
-	public const int DEFENCE = DEFENSE;
 	public const int CRI_RATE = (int)StatIndex.Critial;
-	public const int CRITICAL = CRI_RATE;
 }
 
 /// <summary>

@@ -94,10 +94,10 @@ public class UIMgrInGame : MonoBehaviour
 		lbCurrentGold.text = ConstFunctions.GetStringWith3Dot( BaseSingleton<PlayerManager>.Instance.CurGold_ );
 
 		Label_Health_.text = ConstFunctions.GetStringWith3Dot( BaseSingleton<PlayerManager>.Instance.GetCurStat( STAT_INDEX.HP ) );
-		Label_Attack_.text = ConstFunctions.GetStringWith3Dot( BaseSingleton<PlayerManager>.Instance.GetCurStat( STAT_INDEX.ATTACK ) );
+		Label_Attack_.text = ConstFunctions.GetStringWith3Dot( BaseSingleton<PlayerManager>.Instance.GetCurStat( STAT_INDEX.POWER ) );
 		// Stats are divided by 100 before formatting, so a stat of 1250 becomes 12.5.
-		Label_Critical_.text = ConstFunctions.GetString_UnderZeroRate( BaseSingleton<PlayerManager>.Instance.GetCurStat( STAT_INDEX.CRITICAL ) / 100.0 );
-		Label_Defence_.text = ConstFunctions.GetString_UnderZeroRate( BaseSingleton<PlayerManager>.Instance.GetCurStat( STAT_INDEX.DEFENCE ) / 100.0 );
+		Label_Critical_.text = ConstFunctions.GetString_UnderZeroRate( BaseSingleton<PlayerManager>.Instance.GetCurStat( STAT_INDEX.CRI_RATE ) / 100.0 );
+		Label_Defence_.text = ConstFunctions.GetString_UnderZeroRate( BaseSingleton<PlayerManager>.Instance.GetCurStat( STAT_INDEX.DEFENSE ) / 100.0 );
 	}
 
 	void Update () 
