@@ -2,7 +2,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-// The lobby's jobs through the Android plug-ins' stand-ins and the messages the engine sends.
+// The lobby through the Android plug-ins' stand-ins and the messages the engine sends.
 public class LobbyTests
 {
     public LobbyTests() => Fresh.Start();
